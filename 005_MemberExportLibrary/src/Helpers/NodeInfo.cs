@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MemberExport.DAL;
+using MemberExport.Library.Types;
+
+namespace MemberExport.Library.Helpers
+{
+    internal class NodeInfo
+    {
+        private static readonly List<Prevalue> _nodes = new List<Prevalue>();
+        private static readonly object _lock = new object();
+
+        internal static Prevalue GetNodeInfo(int nodeId)
+        {
+            // A search over the whole list, run outside the lock, while other threads may be
+            // adding to it under the lock.
+            var valueInfo = Nodes.FindLast(v => (int)v.Id == nodeId);
+
+            // Check if existing node in the datatype dictionary
+            if (valueInfo != null)
+            {
+                return valueInfo;
+            }
+
+            // Go get node info
+            var node = UmbracoNodeData.Single(nodeId);
+
+            // A missing node is not cached, so every later request for it queries the data again.
+            if (node != null)
+            {
+                valueInfo = new Prevalue
+                {
+                    Id = nodeId,
+                    Value = node.NodeText
+                };
+
+                // Two threads can miss the same id and each add an entry; FindLast then returns
+                // the newer of them.
+                lock (_lock)
+                {
+                    Nodes.Add(valueInfo);
+                }
+            }
+
+
+            return valueInfo;
+        }
+
+        private static List<Prevalue> Nodes
+        {
+            get
+            {
+                return _nodes;
+            }
+        }
+    }
+}

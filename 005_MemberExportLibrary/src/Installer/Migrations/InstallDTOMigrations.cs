@@ -1,0 +1,32 @@
+using Umbraco.Core.Persistence.Migrations;
+using Umbraco.Core.Persistence.SqlSyntax;
+using Umbraco.Core.Logging;
+using MemberExport.DAL.Model;
+using MemberExport.Library.Installer.InstallerActions;
+
+namespace MemberExport.Library.Installer.Migrations
+{
+    /// <summary>
+    /// Step 2 of the 3.0.0 migration set, so it runs after the view files are copied.
+    /// </summary>
+    [MigrationAttribute("3.0.0", 2, "MemberExport")]
+    public class InstallDTOMigrations : MigrationBase
+    {
+        public InstallDTOMigrations(ISqlSyntaxProvider sqlSyntax, ILogger logger) : base(sqlSyntax, logger) { }
+
+        public override void Up()
+        {
+            CreateDTO<StateDTO> createAction = new CreateDTO<StateDTO>();
+            createAction.Install();
+        }
+
+        /// <summary>
+        /// Rolling back removes the StateDTO table created by Up.
+        /// </summary>
+        public override void Down()
+        {
+            CreateDTO<StateDTO> createAction = new CreateDTO<StateDTO>();
+            createAction.UnInstall();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace MemberExport.Library.Types
+{
+    /// <summary>
+    /// Option pair; Id is object so it can hold any key type.
+    /// </summary>
+    public class Prevalue
+    {
+        private object _Id { get; set; }
+        private string _Value { get; set; }
+
+        public Prevalue()
+        {
+
+        }
+
+        public object Id
+        {
+            get { return _Id; }
+            set { _Id = value; }
+        }
+
+        public string Value
+        {
+            get { return _Value; }
+            set { _Value = value; }
+        }
+    }
+}

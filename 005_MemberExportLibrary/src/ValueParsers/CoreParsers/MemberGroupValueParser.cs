@@ -1,0 +1,25 @@
+using System.Linq;
+using MemberExport.Library.Types;
+using MemberExport.Library.Extensions;
+using Umbraco.Core.Models;
+using MemberExport.Library.Members;
+using MemberExport.Core;
+
+namespace MemberExport.Library.ValueParsers.CoreParsers {
+    /// <summary>
+    /// Exports member group ids as a comma-separated list of group names.
+    /// </summary>
+    [ValueParser(PropertyEditorAlias="2d4c2d8e-1169-43b2-850c-4fe963e00017")]
+    public class MemberGroupValueParser : IValueParser {
+
+        public MemberGroupValueParser():base()
+        {}
+
+        public object Parse(MemberExport.Library.Types.MemberField memberfieldInfo, object value, FieldParserOptions fieldParserOptions) {
+            var allMemberGroups = MemberLogic.MemberGroups;
+            // Ids that are zero or below, and ids with no matching group, are dropped. Order
+            // follows the stored ids.
+            return value.AsString().ToNumericList().Where(e => e > 0).Select(e => allMemberGroups.FirstOrDefault(v => v != null && v.Id == e)).Where(d => d != null).Select(a => a.Name).ToList().ToCsv();
+        }
+    }
+}
