@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using MemberExport.Core;
 using MemberExport.Core.Helpers;
 using System.Configuration;
+using MemberExport.DAL.TypeExtensions;
 
 namespace MemberExport.DAL
 {
@@ -117,7 +118,7 @@ namespace MemberExport.DAL
                     if (!string.IsNullOrWhiteSpace(matchingFieldSql))
                     {
                         searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
-                        searchCriteriaSQL.Append(TextCriteriaBuilder.Build(matchingFieldSql, criterion.Operator, criterion.Value.AsString(),sqlParameters));
+                        searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.AsString(),sqlParameters));
                     }
                 }
 
@@ -132,14 +133,14 @@ namespace MemberExport.DAL
                         criterion.Value = 0;
 
                     searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
-                    searchCriteriaSQL.Append(IntCriteriaBuilder.Build(matchingFieldSql, criterion.Operator, criterion.Value.ToInt(),sqlParameters));
+                    searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.ToInt(),sqlParameters));
                 }
 
                 // Based on DateTime value and criterion execute editing and add to search criteria SQL
                 if (criterion.FieldType == MemberExport.DAL.DBType.DataDate && !string.IsNullOrWhiteSpace(matchingFieldSql))
                 {
                     searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
-                    searchCriteriaSQL.Append(DateCriteriaBuilder.Build(matchingFieldSql, criterion.Operator, criterion.Value.ToDate(),sqlParameters));
+                    searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.ToDate(),sqlParameters));
                 }
             }
             return searchCriteriaSQL.ToString();

@@ -18,7 +18,7 @@ namespace MemberExport.DAL
             Alias = alias;
             // The column type comes from the data type's stored dbType, parsed by DBType, and is
             // fixed at construction, so a later change to the data type is not picked up.
-            DataColumn = DBType.Parse(ContextHelper.DataBase.ExecuteScalar<string>(@"SELECT [dbType] FROM [cmsDataType] WHERE [nodeId] = @0", dataTypeID));
+            DataColumn = DBType.Parse(global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(@"SELECT [dbType] FROM [cmsDataType] WHERE [nodeId] = @0", dataTypeID));
 
             // Only data type -92 with an alias in the date list is overridden to DATETIME; alias
             // matching ignores case, so "UmbracoBirthday" also counts.

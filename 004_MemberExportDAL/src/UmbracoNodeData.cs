@@ -12,7 +12,7 @@ namespace MemberExport.DAL
         /// </summary>
         public static DAL.Model.UmbracoNode Single(int nodeId)
         {
-            var nodeResult = ContextHelper.DataBase.ExecuteScalar<string>(@"SELECT [text] FROM [umbracoNode] WHERE [id] = @0", nodeId);
+            var nodeResult = global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(@"SELECT [text] FROM [umbracoNode] WHERE [id] = @0", nodeId);
 
             return !string.IsNullOrEmpty(nodeResult) ? new DAL.Model.UmbracoNode(nodeId, nodeResult) : null;
         }

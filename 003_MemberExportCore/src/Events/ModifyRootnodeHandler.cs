@@ -1,6 +1,6 @@
 using MemberExport.Core.Helpers;
 using MemberExport.Library.DAL;
-using MemberExport.Licensing;
+using MemberExport.Core;
 using System.Linq;
 using Umbraco.Core.Composing;
 using Umbraco.Core.Events;

@@ -10,12 +10,12 @@ namespace MemberExport.Core.Helpers
         /// </summary>
         public static void Debug<T>(String msg) where T : class
         {
-            Umbraco.Core.Composing.Current.Logger.Debug(typeof(T), msg);
+            global::Umbraco.Core.Composing.Current.Logger.Debug(typeof(T), msg);
         }
 
         public static void LogError<T>(String msg, Exception ex) where T : class
         {
-            Umbraco.Core.Composing.Current.Logger.Error(typeof(T), ex, msg);
+            global::Umbraco.Core.Composing.Current.Logger.Error(typeof(T), ex, msg);
         }
     }
 }

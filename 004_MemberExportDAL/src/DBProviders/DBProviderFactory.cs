@@ -14,7 +14,7 @@ namespace MemberExport.DAL.DBProviders
         public static IDataReader GetData(string sql, IEnumerable<DbParameter> parameters)
         {
             IDataReaderProvider dbProvider = null;
-            if (ContextHelper.DataBase.DatabaseType == global::Umbraco.Core.Persistence.Database.DBType.SqlServerCE)
+            if (global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.DatabaseType == global::Umbraco.Core.Persistence.Database.DBType.SqlServerCE)
                 dbProvider = new SQLCEProvider();
             else
                 dbProvider = new SQLServerProvider();

@@ -16,12 +16,19 @@ namespace MemberExport.DAL.DBProviders
             var conn = new SqlCeConnection(ConfigurationManager.ConnectionStrings["umbracoDbDSN"].ConnectionString);
             conn.Open();
 
-            // Parameters are not added to this command, so SQL holding parameter placeholders will
-            // not have them bound here.
             var command = new SqlCeCommand(sql, conn)
             {
                 CommandTimeout = 18000
             };
+            // Each item becomes one named parameter, bound to the placeholder of the same name.
+            foreach (var item in parameters)
+            {
+                command.Parameters.Add(new SqlCeParameter
+                {
+                    ParameterName = item.Name,
+                    Value = item.Value
+                });
+            }
             var reader = command.ExecuteReader();
             return reader;
         }

@@ -13,7 +13,7 @@ using Umbraco.Core.Scoping;
 namespace MemberExport.Library.Composer
 {
     //this ensures that all methods below are executed only when full Umbraco is loaded
-    [RuntimeLevel(MinLevel = Umbraco.Core.RuntimeLevel.Run)] 
+    [RuntimeLevel(MinLevel = global::Umbraco.Core.RuntimeLevel.Run)] 
     public class MemberExportComposer : IUserComposer
     {                                              
         /// <summary>

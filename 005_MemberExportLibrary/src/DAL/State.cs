@@ -37,17 +37,17 @@ namespace MemberExport.Library.DAL
 
         public static string GetStoredStateName(Guid stateIdentifier)
         {
-            return ContextHelper.DataBase.ExecuteScalar<string>(PackageSQL.SelectStateName, stateIdentifier);
+            return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(PackageSQL.SelectStateName, stateIdentifier);
         }
 
         private static void InsertState(Guid guid, string stateName, string jsonState, string tableName)
         {
-            ContextHelper.DataBase.Execute(PackageSQL.InsertState, new object[] { guid, stateName, jsonState, tableName });
+            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.InsertState, new object[] { guid, stateName, jsonState, tableName });
         }
 
         private static void UpdateState(Guid guid, string stateName, string jsonState, string tableName)
         {
-            ContextHelper.DataBase.Execute(PackageSQL.UpdateState, new object[] { guid, stateName, jsonState, tableName });
+            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.UpdateState, new object[] { guid, stateName, jsonState, tableName });
         }
 
         #endregion
@@ -62,7 +62,7 @@ namespace MemberExport.Library.DAL
         {
             var name = index == 0 ? stateName : $"{stateName}{index}";
 
-            var count = ContextHelper.DataBase.ExecuteScalar<int>(PackageSQL.ExistStateName, name, guid);
+            var count = global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<int>(PackageSQL.ExistStateName, name, guid);
 
             if (count > 0)
             {
@@ -82,7 +82,7 @@ namespace MemberExport.Library.DAL
         /// </summary>
         internal static string LookupStateName(Guid stateIdentifier)
         {
-            return ContextHelper.DataBase.ExecuteScalar<string>(PackageSQL.SelectTableName, stateIdentifier);
+            return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(PackageSQL.SelectTableName, stateIdentifier);
         }
 
         #endregion
@@ -91,12 +91,12 @@ namespace MemberExport.Library.DAL
 
         public static List<MenuType> GetSavedItemsForMenu()
         {
-            return ContextHelper.DataBase.Fetch<MenuType>(PackageSQL.SelectItem).ToList();
+            return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Fetch<MenuType>(PackageSQL.SelectItem).ToList();
         }
 
         public static void DeleteItem(Guid id)
         {
-            ContextHelper.DataBase.Execute(PackageSQL.DeleteItem, new object[] {id});
+            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.DeleteItem, new object[] {id});
         }
 
         #endregion

@@ -1,7 +1,7 @@
 using MemberExport.Core.Helpers;
 using MemberExport.Library.DAL;
 using MemberExport.Library.Types;
-using MemberExport.Licensing;
+using MemberExport.Core;
 using System.Linq;
 using Umbraco.Core.Composing;
 using Umbraco.Web.Trees;
@@ -21,7 +21,7 @@ namespace MemberExport.Library.Events
         {
 
         }
-        void TreeControllerBase_RootNodeRendering(TreeControllerBase sender, Umbraco.Web.Trees.TreeNodeRenderingEventArgs e)
+        void TreeControllerBase_RootNodeRendering(TreeControllerBase sender, global::Umbraco.Web.Trees.TreeNodeRenderingEventArgs e)
         {
             // The event fires for every tree, so only the tree with this alias is changed.
             if (sender.TreeAlias.Equals("memberexport"))

@@ -22,8 +22,8 @@ namespace MemberExport.Library.Helpers
         {
             // Load the membertype
             var type = new MemberTypeInfo(model.MemberType.SelectedItem);
-            // Fields the user ticked, in selection order; the exported columns themselves come
-            // from the member type's non-system fields.
+            // Fields the user ticked, in selection order; the exported columns are these fields, in
+            // the member type's order.
             var memberTypeFields = new List<MemberFieldInfo>();
             // Fields needed only for sorting or filtering, appended to the query fields later so
             // criteria can find their data column.
@@ -85,14 +85,14 @@ namespace MemberExport.Library.Helpers
                 .Select(o => o.Name)
                 .ToList();
 
-            // The first provider whose extensions include the file's extension wins, so provider
-            // order decides ties.
+            // The first provider whose extensions include the extension of the chosen format's file
+            // name wins, so provider order decides ties.
             var exportProvider = ExportProviderFactory.GetExportProviders()
-                .FirstOrDefault(o => o.HandlesFileExtensions.Contains(Path.GetExtension(model.ExportLocation.SelectedItem?.FileAlias)));
+                .FirstOrDefault(o => o.HandlesFileExtensions.Contains(Path.GetExtension(model.FileName)));
             
             if (exportProvider != null) // Make sure we have an export provider
             { 
-                var fieldsToExport = type.Fields.FindAll(delegate(MemberField field) { return !field.IsSystem; });
+                var fieldsToExport = type.Fields.FindAll(delegate(MemberField field) { return memberTypeFields.Exists(f => f.Alias == field.Alias); });
 
                 // Merged only now so the duplicate checks above compare against the user's own
                 // selection alone.

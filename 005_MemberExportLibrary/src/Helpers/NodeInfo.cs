@@ -6,12 +6,12 @@ using MemberExport.Library.Types;
 
 namespace MemberExport.Library.Helpers
 {
-    internal class NodeInfo
+    internal class PrevalueRegistry
     {
         private static readonly List<Prevalue> _nodes = new List<Prevalue>();
         private static readonly object _lock = new object();
 
-        internal static Prevalue GetNodeInfo(int nodeId)
+        internal static Prevalue GetPrevalue(int nodeId)
         {
             // A search over the whole list, run outside the lock, while other threads may be
             // adding to it under the lock.

@@ -10,7 +10,7 @@ namespace MemberExport.Library.Helpers
         {
             // Parameterised with @0, so the id is never concatenated into the SQL.
             return
-                ContextHelper.DataBase.Fetch<Prevalue>(
+                global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Fetch<Prevalue>(
                     "SELECT [id],[datatypenodeid],[value],[sortorder],[alias] FROM [umbracoDataTypePreValues] WHERE [datatypenodeid] = @0",
                     datadefinitionid);
         }

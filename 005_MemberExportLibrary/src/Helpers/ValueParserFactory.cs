@@ -27,7 +27,7 @@ namespace MemberExport.Library.Helpers
             {
                 // Create the options
                 var op = new FieldParserOptions();
-                var parsers = parseValueParsers().Where(o => o.Alias == memberField.DataType.PropertyEditorAlias).OrderBy(o => o.Priority);
+                var parsers = parseValueParsers().Where(o => o.PropertEditorAlias == memberField.PropertyEditorAlias).OrderBy(o => o.Priority);
                 foreach (ValueParserInfo valueParser in parsers)
                 {
                     value = valueParser.ValueParser.Parse(memberField, value, op);

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Xml;
 using System.Xml.Linq;
 
 namespace MemberExport.Library.Helpers
@@ -20,6 +21,14 @@ namespace MemberExport.Library.Helpers
                 document = XDocument.Load(stream);
             }
             return document;
+        }
+
+        /// <summary>
+        /// Null when the node has no such attribute.
+        /// </summary>
+        public static string GetAttributeValueFromNode(XmlNode node, string attributeName)
+        {
+            return node.Attributes?[attributeName]?.Value;
         }
     }
 }

@@ -98,7 +98,7 @@ namespace MemberExport.Library.Members
             // dropped, the same as excluded built-in fields.
             returnValue.AddRange(
                 UmbracoPropertyData.GenericProperties(memberTypeAlias)
-                    .Where(x => !SingleTon<Configuration>.Instance.ExcludePropertiesConfiguration.Contains(x.Alias))
+                    .Where(x => !Types.SingleTon<Configuration>.Instance.ExcludePropertiesConfiguration.Contains(x.Alias))
                     .Select(x => new MemberField
                     {
                         Alias = x.Alias,

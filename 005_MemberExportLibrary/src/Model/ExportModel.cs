@@ -173,14 +173,14 @@ namespace MemberExport.Library.Model
                 this.ExportFilter.MemberType = MemberType.SelectedItem;
             }
 
-            // Separator and text indicator matter only for CSV; SelectedItem holds the enum number
-            // as a string, for example "1" when Csv is 1.
-            if (alias == MemberExportConstants.PropertyEditorAlias.CsvSettingsSeperator && !ExportAs.SelectedItem.Equals(((int)ExportTypeConfiguration.Csv).ToString()))
+            // Separator and text indicator matter only for CSV; SelectedItem holds the chosen
+            // provider's name, which is the name of its ExportTypeConfiguration member.
+            if (alias == MemberExportConstants.PropertyEditorAlias.CsvSettingsSeperator && !ExportAs.SelectedItem.Equals(ExportTypeConfiguration.Csv.ToString()))
             {
                 return false;
             }
 
-            if (alias == MemberExportConstants.PropertyEditorAlias.CsvSettingsIndicator && !ExportAs.SelectedItem.Equals(((int)ExportTypeConfiguration.Csv).ToString()))
+            if (alias == MemberExportConstants.PropertyEditorAlias.CsvSettingsIndicator && !ExportAs.SelectedItem.Equals(ExportTypeConfiguration.Csv.ToString()))
             {
                 return false;
             }

@@ -24,5 +24,13 @@ namespace MemberExport.Library.Types
             get { return _Value; }
             set { _Value = value; }
         }
+
+        /// <summary>
+        /// The id as text, as checkbox and dropdown values store it.
+        /// </summary>
+        public string Key
+        {
+            get { return $"{Id}"; }
+        }
     }
 }

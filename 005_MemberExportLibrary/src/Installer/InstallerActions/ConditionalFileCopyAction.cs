@@ -37,7 +37,7 @@ namespace MemberExport.Library.Installer.InstallerActions
             }
             catch (Exception ex)
             {
-                Umbraco.Core.Logging.LogHelper.Error<ConditionalFileCopyAction>("Failed copying file", ex);
+                global::Umbraco.Core.Logging.LogHelper.Error<ConditionalFileCopyAction>("Failed copying file", ex);
             }
         }
 

@@ -6,6 +6,7 @@ using Umbraco.Core;
 using Umbraco.Core.Logging;
 using Umbraco.Core.Persistence;
 using Umbraco.Core.Persistence.SqlSyntax;
+using LogHelper = Umbraco.Core.Logging.LogHelper;
 
 namespace MemberExport.Library.Installer.InstallerActions
 {
@@ -23,7 +24,7 @@ namespace MemberExport.Library.Installer.InstallerActions
         {
             try
             {
-                var dbh = new DatabaseSchemaHelper(ContextHelper.DataBase, LoggerResolver.Current.Logger, SqlSyntaxContext.SqlSyntaxProvider);
+                var dbh = new DatabaseSchemaHelper(global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database, LoggerResolver.Current.Logger, SqlSyntaxContext.SqlSyntaxProvider);
                 if (!dbh.TableExist(DTOHelper.GetTableName(typeof(T))))
                     dbh.CreateTable<T>(false);
 
@@ -36,7 +37,7 @@ namespace MemberExport.Library.Installer.InstallerActions
                 {
                     // Reading LastCommand can itself fail, so it is guarded and falls back to
                     // "n/a".
-                    lastCommand = string.Format("Last Command Executed: {0}", ContextHelper.DataBase.LastCommand);
+                    lastCommand = string.Format("Last Command Executed: {0}", global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.LastCommand);
                 }
                 catch
                 {

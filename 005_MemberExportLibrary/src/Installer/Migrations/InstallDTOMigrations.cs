@@ -1,3 +1,4 @@
+using Umbraco.Core.Migrations;
 using Umbraco.Core.Persistence.Migrations;
 using Umbraco.Core.Persistence.SqlSyntax;
 using Umbraco.Core.Logging;
@@ -12,9 +13,14 @@ namespace MemberExport.Library.Installer.Migrations
     [MigrationAttribute("3.0.0", 2, "MemberExport")]
     public class InstallDTOMigrations : MigrationBase
     {
-        public InstallDTOMigrations(ISqlSyntaxProvider sqlSyntax, ILogger logger) : base(sqlSyntax, logger) { }
+        public InstallDTOMigrations(IMigrationContext context) : base(context) { }
 
-        public override void Up()
+        public override void Migrate()
+        {
+            Up();
+        }
+
+        public void Up()
         {
             CreateDTO<StateDTO> createAction = new CreateDTO<StateDTO>();
             createAction.Install();
@@ -23,7 +29,7 @@ namespace MemberExport.Library.Installer.Migrations
         /// <summary>
         /// Rolling back removes the StateDTO table created by Up.
         /// </summary>
-        public override void Down()
+        public void Down()
         {
             CreateDTO<StateDTO> createAction = new CreateDTO<StateDTO>();
             createAction.UnInstall();

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using MemberExport.Library.Helpers;
 using MemberExport.Library.Types;
 using System.Xml.Linq;
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 
+using MemberExport.Library.Helpers;
 using MemberExport.Library.Types;
 
 namespace MemberExport.Library.ValueParsers.CoreParsers {
