@@ -140,7 +140,7 @@ namespace MemberExport.Library.Model
             set { _TextIndicator = value; }
         }
 
-        [MemberExportEditorField(TabAlias = "save", Alias = "saveAs", PropertyEditorAlias = "Umbraco.Textbox", NameKey = "memberExportGeneral/memberExportSaveAs")]
+        [MemberExportEditorField(TabAlias = "save", TabKey = "memberExportGeneral/saveTab", Alias = "saveAs", PropertyEditorAlias = "Umbraco.Textbox", NameKey = "memberExportGeneral/memberExportSaveAs")]
         public string SaveAs
         {
             get { return this._saveAs; }

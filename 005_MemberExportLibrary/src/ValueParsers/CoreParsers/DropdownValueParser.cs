@@ -17,9 +17,9 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
 
         public virtual object Parse(MemberField memberField, object value, FieldParserOptions fieldParserOptions) {
             if(value != null) {
-                // The stored value is compared with the key by reference because both sides are
-                // typed as object. Unmatched values pass through unchanged.
-                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value; });
+                // The stored value is compared with the key as text. Unmatched values pass through
+                // unchanged.
+                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
                 if(prevalue != null) {
                     value = prevalue.Value; 
                 }

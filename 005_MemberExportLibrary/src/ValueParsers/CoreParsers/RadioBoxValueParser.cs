@@ -17,9 +17,9 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
 
         public virtual object Parse(Types.MemberField memberField, object value, FieldParserOptions fieldParserOptions) {
             if(value != null) {
-                // Compared by reference, since value is an object; a match replaces the value,
-                // otherwise the input is returned unchanged.
-                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value; });
+                // Compared with the key as text; a match replaces the value, otherwise the input is
+                // returned unchanged.
+                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
                 if(prevalue != null) {
                     value = prevalue.Value;
                 }
