@@ -17,7 +17,6 @@ namespace Umbraco.Core
             public static readonly Guid MemberType = new Guid("a238b254-0443-4ca5-8c9d-fd96007a5124");
             public static readonly Guid MemberGroup = new Guid("b8a11954-4d7f-42cd-b7a0-2ecf04a641a8");
             public static readonly Guid DataType = new Guid("cc2ff848-82a8-4cab-97d2-4d8a3b51bd2d");
-            public static readonly Guid Document = new Guid("9e32d58a-a5eb-47aa-9d0d-98f5891f7c56");
         }
     }
 }

@@ -8,7 +8,7 @@ using MemberExport.Library.Installer.InstallerActions;
 namespace MemberExport.Library.Installer.Migrations
 {
     /// <summary>
-    /// Step 2 of the 3.0.0 migration set, so it runs after the view files are copied.
+    /// The install step of MemberExportMigrationPlan: its state "V3" follows this migration.
     /// </summary>
     [MigrationAttribute("3.0.0", 2, "MemberExport")]
     public class InstallDTOMigrations : MigrationBase
