@@ -64,7 +64,8 @@ namespace WebServer
         }
 
         public override string GetHttpVerbName() => _verb;
-        public override string GetHttpVersion() => "HTTP/1.1";
+        // The answer goes back whole (HttpListener frames it), so ASP.NET must not chunk it.
+        public override string GetHttpVersion() => "HTTP/1.0";
         public override string GetRawUrl() => _rawUrl;
         public override string GetUriPath() => _path;
         public override string GetFilePath() => _path;
