@@ -48,9 +48,6 @@ namespace System.Data.SqlServerCe
             return parameter;
         }
 
-        public SqlCeParameter AddWithValue(string parameterName, object value) =>
-            Add(new SqlCeParameter(parameterName, value));
-
         public override int Add(object value)
         {
             _items.Add((SqlCeParameter)value);
