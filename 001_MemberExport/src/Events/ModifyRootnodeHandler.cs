@@ -20,8 +20,8 @@ namespace MemberExport.Events
 
         private void RootNodeRendering(TreeControllerBase sender, TreeNodeRenderingEventArgs args)
         {
-            // Only the ExportRouter tree root is changed; other trees are left alone.
-            if (sender.TreeAlias.Equals("ExportRouter"))
+            // Only the memberexport tree root is changed; other trees are left alone.
+            if (sender.TreeAlias.Equals("memberexport"))
             {
                 args.Node.Name = TranslationHelper.Localize("MemberExport_ExportMembersTitle");
                 args.Node.Id = "ExportRouter";
