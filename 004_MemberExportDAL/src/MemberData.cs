@@ -57,10 +57,10 @@ namespace MemberExport.DAL
             MemberData.AssignMemberJoin(sbSqlOuter, sbSqlInner);
             // Only letters, digits, underscore, dot, brackets and spaces are accepted as an order
             // column, because it is inserted into the SQL as text; anything else falls back to
-            // lm1.id.
+            // m1.id.
             if (string.IsNullOrWhiteSpace(orderByColumn) || !Regex.IsMatch(orderByColumn, @"^[A-Za-z0-9_.\[\] ]+$"))
             {
-                orderByColumn = "lm1.id";
+                orderByColumn = "m1.id";
             }
             // Direction becomes exactly ASC or DESC; null, blank or any other text gives ASC.
             orderByDirection = string.Equals((orderByDirection ?? string.Empty).Trim(), "DESC", StringComparison.OrdinalIgnoreCase) ? "DESC" : "ASC";
@@ -70,13 +70,13 @@ namespace MemberExport.DAL
             // 50 ".
             if(amountOfRecords != 0)
                 topN = string.Format("TOP {0} ", amountOfRecords);
-            // Placeholder order differs from argument order: {3} is the TOP clause, {4} the ORDER
-            // BY and {5} the criteria text.
+            // Placeholder order differs from argument order: {3} is the TOP clause, {5} the criteria
+            // text and {4} the ORDER BY after it.
             var sql = string.Format(@"SELECT {3} {0} FROM
                                 (SELECT U.id, U.uniqueId FROM cmsMember M INNER JOIN umbracoNode U ON M.nodeId = U.id) m1
 	                                INNER JOIN {1}
 
-                                    WHERE m1.nodeObjectType = '4B5DE4EA-6D05-4440-B2A1-8D9AA8A6758A'{2} {4} {5}",
+                                    WHERE m1.nodeObjectType = '4B5DE4EA-6D05-4440-B2A1-8D9AA8A6758A'{2} {5} {4}",
                                 sbSqlOuter, // 0 - Fields
                                 sbSqlInner, // 1 - PropertyData condition
                                 GetWhereClauseForMemberGroups(membergroups), // 2 - Filter for membergroup
@@ -103,8 +103,8 @@ namespace MemberExport.DAL
         /// <returns></returns>
         static string GetMemberCriteriaSQL(IEnumerable<MemberCriteriaInfo> criteria, IEnumerable<MemberFieldInfo> fields, List<global::MemberExport.DAL.DBProviders.DbParameter> sqlParameters)
         {
-            // Each criterion whose alias matches a field with a SQLField adds one condition; the
-            // first starts with WHERE and the rest are joined with AND.
+            // Each criterion whose alias matches a field with a SQLField adds one condition, joined
+            // with AND to the query's own WHERE.
             if (!criteria.Any()) { return string.Empty; }
             var searchCriteriaSQL = new StringBuilder();
             foreach (var criterion in criteria)
@@ -117,7 +117,7 @@ namespace MemberExport.DAL
                 {
                     if (!string.IsNullOrWhiteSpace(matchingFieldSql))
                     {
-                        searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
+                        searchCriteriaSQL.Append(" AND ");
                         searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.AsString(),sqlParameters));
                     }
                 }
@@ -132,14 +132,14 @@ namespace MemberExport.DAL
                     if (criterion.Value.AsString().Equals("false", StringComparison.InvariantCultureIgnoreCase))
                         criterion.Value = 0;
 
-                    searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
+                    searchCriteriaSQL.Append(" AND ");
                     searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.ToInt(),sqlParameters));
                 }
 
                 // Based on DateTime value and criterion execute editing and add to search criteria SQL
                 if (criterion.FieldType == MemberExport.DAL.DBType.DataDate && !string.IsNullOrWhiteSpace(matchingFieldSql))
                 {
-                    searchCriteriaSQL.Append(searchCriteriaSQL.Length > 0 ? " AND " : " WHERE ");
+                    searchCriteriaSQL.Append(" AND ");
                     searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.ToDate(),sqlParameters));
                 }
             }
@@ -206,10 +206,11 @@ namespace MemberExport.DAL
                     if (sqlMemberGroup.Length > 0)
                         sqlMemberGroup.Append(" OR ");
                     // The SQL Server form uses CHARINDEX with CAST; the other form uses LOCATE
-                    // with the group Id concatenated directly.
+                    // with the group Id concatenated directly. The list is wrapped in commas, as
+                    // the Id is, so the first and last group match too.
                     sqlMemberGroup.AppendFormat(IsSQLServer()
-                        ? @"(CHARINDEX ("","" + CAST({0} AS nvarchar(MAX)) + "",',',' ' + l.memberGroups + ' ') > 0)"
-                        : @"(LOCATE("","" + {0} + "","", '\0' + l.memberGroups + '\0') > 0)", item.Id);
+                        ? @"(CHARINDEX ("","" + CAST({0} AS nvarchar(MAX)) + "",',',',' + l.memberGroups + ',') > 0)"
+                        : @"(LOCATE("","" + {0} + "","", ',' + l.memberGroups + ',') > 0)", item.Id);
                     sbSqlInner.AppendFormat(@", l{0}.memberGroups", item.Id);
                 }
                 sbSqlOuter.AppendFormat(@"INNER JOIN cmsMember l ON m1.id = l.nodeId
@@ -242,8 +243,8 @@ namespace MemberExport.DAL
         }
 
         /// <summary>
-        /// Group names that cannot be found are skipped, so an empty list passed in gives an empty
-        /// string and no filter.
+        /// Group names that cannot be found are skipped, so an empty list passed in, or one naming
+        /// no existing group, gives an empty string and no filter.
         /// </summary>
         static string GetWhereClauseForMemberGroups(List<string> memberGroups)
         {
@@ -266,7 +267,8 @@ namespace MemberExport.DAL
                         sqlBuilder.Append(",");
                     sqlBuilder.AppendFormat(@"{0}", item);
                 }
-                sqlMemberGroups = string.Format(@" AND lm1.Id IN (SELECT DISTINCT(memberId) FROM umbracoMember2MemberGroup WHERE memberGroup IN ({0}))", sqlBuilder);
+                if (memberGroupIDs.Count > 0)
+                    sqlMemberGroups = string.Format(@" AND m1.Id IN (SELECT DISTINCT(memberId) FROM umbracoMember2MemberGroup WHERE memberGroup IN ({0}))", sqlBuilder);
             }
             return sqlMemberGroups;
         }

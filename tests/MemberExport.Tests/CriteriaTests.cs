@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using MemberExport.DAL.DBProviders;
 using MemberExport.DAL.TypeExtensions;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace MemberExport.Tests
@@ -50,6 +52,19 @@ namespace MemberExport.Tests
             Assert.Equal("Basic", Run(p => "createDate".CreateCriteria("before", new DateTime(2010, 1, 1), p)));
             Assert.Equal("Premium", Run(p => "createDate".CreateCriteria("after", new DateTime(2010, 1, 1), p)));
             Assert.Equal(string.Empty, "createDate".CreateCriteria("is", new DateTime(2010, 1, 1), new List<DbParameter>()));
+        }
+
+        [Fact]
+        public void A_query_releases_its_connection_when_its_reader_is_disposed_or_when_it_fails()
+        {
+            TestSite.Boot();
+            // Connections that earlier tests left to the collector are closed first.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            var openFiles = Directory.GetFileSystemEntries("/proc/self/fd").Length;
+            Assert.Equal("Basic,Premium", Run(p => " 1 = 1"));
+            Assert.Throws<SqliteException>(() => DBProviderFactory.GetData("SELECT text FROM nowhere", new List<DbParameter>()));
+            Assert.Equal(openFiles, Directory.GetFileSystemEntries("/proc/self/fd").Length);
         }
 
         // The texts of the member groups that the criteria select, joined by commas in name order.

@@ -55,6 +55,23 @@ namespace MemberExport.Tests
         }
 
         [Fact]
+        public void The_member_query_keeps_members_of_existing_chosen_groups_wherever_they_stand_in_a_members_list()
+        {
+            TestSite.Boot();
+            var premium = TestSite.Database.ExecuteScalar<int>("SELECT id FROM umbracoNode WHERE text = 'Premium'");
+            var model = Model("MemberExport.csv");
+            model.OrderBy.SelectedItem = null;
+            var query = LoggedQuery(model);
+            Assert.Contains($" AND m1.Id IN (SELECT DISTINCT(memberId) FROM umbracoMember2MemberGroup WHERE memberGroup IN ({premium}))", query);
+            Assert.Contains($"(LOCATE(\",\" + {premium} + \",\", ',' + l.memberGroups + ',') > 0)", query);
+            Assert.Contains("ORDER BY m1.id ASC", query);
+
+            // A chosen group that no longer exists filters nothing.
+            model.MemberGroups.ListItems[0].Name = "Gold";
+            Assert.DoesNotContain("umbracoMember2MemberGroup", LoggedQuery(model));
+        }
+
+        [Fact]
         public void ExportMembers_with_a_filter_on_a_field_stops_at_the_hidden_string_of_AsString()
         {
             TestSite.Boot();
@@ -151,6 +168,24 @@ namespace MemberExport.Tests
             model.ExportFilter.Items.Add(new ExportFilterItem());
             model.OrderBy.SelectedItem = new ExportField { FieldAlias = "age" };
             return model;
+        }
+
+        // The member query, as the export logs it (the tests' setting MemberExport:ShowQuery) before
+        // the database refuses it.
+        private static string LoggedQuery(ExportModel model)
+        {
+            var log = new StringWriter();
+            var standardError = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                Assert.ThrowsAny<SqliteException>(() => ExportHelper.ExportMembers(model));
+            }
+            finally
+            {
+                Console.SetError(standardError);
+            }
+            return log.ToString();
         }
 
         // The provider as the export picks it.

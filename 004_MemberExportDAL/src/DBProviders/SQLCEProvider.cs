@@ -8,8 +8,8 @@ namespace MemberExport.DAL.DBProviders
     public class SQLCEProvider : IDataReaderProvider
     {
         /// <summary>
-        /// Opens its own connection and returns the open reader; the caller owns both and must
-        /// dispose the reader to release the connection.
+        /// Opens its own connection and returns the open reader, which closes the connection when
+        /// the caller disposes it; a failing query closes the connection before it throws.
         /// </summary>
         public IDataReader GetData(string sql, IEnumerable<DbParameter> parameters)
         {
@@ -29,8 +29,16 @@ namespace MemberExport.DAL.DBProviders
                     Value = item.Value
                 });
             }
-            var reader = command.ExecuteReader();
-            return reader;
+            try
+            {
+                var reader = command.ExecuteReader(CommandBehavior.CloseConnection);
+                return reader;
+            }
+            catch
+            {
+                conn.Dispose();
+                throw;
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace MemberExport.DAL.DBProviders
         public IDataReader GetData(string sql, IEnumerable<DbParameter> parameters)
         {
             // The connection stays open after return, since the returned reader still needs it;
-            // the caller must dispose the reader.
+            // disposing the reader closes it, and a failing query closes it before it throws.
             var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["umbracoDbDSN"].ConnectionString);
             conn.Open();
             
@@ -27,8 +27,16 @@ namespace MemberExport.DAL.DBProviders
             }
             // Timeout is in seconds, so 18000 allows a query to run for up to five hours.
             command.CommandTimeout = 18000;
-            var reader = command.ExecuteReader();
-            return reader;
+            try
+            {
+                var reader = command.ExecuteReader(CommandBehavior.CloseConnection);
+                return reader;
+            }
+            catch
+            {
+                conn.Dispose();
+                throw;
+            }
         }
     }
 }
