@@ -42,6 +42,9 @@ namespace MemberExport.Tests
             const string mntp = "c2d6894b-e788-4425-bcf2-308568e3d38b";
             Assert.Equal("Basic,Premium", Parse(mntp, $"{basic},{premium}"));
             Assert.Equal("Premium,Basic", Parse(mntp, $"<XMLList><nodeId>{premium}</nodeId><nodeId>{basic}</nodeId></XMLList>"));
+            // An id with no node, and text that is no id, stay as they are, each after a comma.
+            Assert.Equal("Basic,999", Parse(mntp, $"{basic},999"));
+            Assert.Equal("Basic,x", Parse(mntp, $"<XMLList><nodeId>{basic}</nodeId><nodeId>x</nodeId></XMLList>"));
             Assert.Equal("Premium,Basic", Parse("7e062c13-7c41-4ad9-b389-41d88aeef87c", $"<xml><id>{premium}</id><id>{basic}</id></xml>"));
             Assert.Equal("Basic", Parse("cdbf0b5d-5cb2-445f-bc12-fcaaec07cf2c", $"{basic}"));
         }

@@ -56,7 +56,13 @@ namespace MemberExport.Library.Csv
                 // Only strings get the indicator and doubled quotes; nulls and other types are
                 // written as-is, so a null gives an empty field.
                 if (p != null && p.GetType() == typeof(String))
-                    model.AppendFormat("{0}{1}{2}{1}", delimitor, stringIndicator, p.ToString().Replace("\"", "\"\""));
+                {
+                    var text = p.ToString();
+                    // With no indicator, a text that holds a quote or the delimiter is enclosed in
+                    // quotes.
+                    var indicator = string.IsNullOrEmpty(stringIndicator) && (text.Contains("\"") || (!string.IsNullOrEmpty(Delimitor) && text.Contains(Delimitor))) ? "\"" : stringIndicator;
+                    model.AppendFormat("{0}{1}{2}{1}", delimitor, indicator, text.Replace("\"", "\"\""));
+                }
                 else
                     model.AppendFormat("{0}{1}", delimitor, p);
                 // No delimiter before the first value, the configured one before each later value.

@@ -10,7 +10,7 @@ namespace MemberExport.Library.Helpers
         /// <summary>
         /// Resolves a virtual path to a disk path, using the request when there is one and the
         /// application root otherwise, for example during startup. Any failure falls back to a path
-        /// under the assembly's grandparent folder.
+        /// under the assembly folder's parent.
         /// </summary>
         public static string MapPath(string path)
         {
@@ -24,7 +24,7 @@ namespace MemberExport.Library.Helpers
             catch
             {
             }
-            return AppRoot + path.Replace("~/", string.Empty).Replace('/', '\\');
+            return Path.Combine(AppRoot, path.Replace("~/", string.Empty).Replace('/', '\\'));
         }
 
         private static string AppRoot
@@ -35,9 +35,9 @@ namespace MemberExport.Library.Helpers
                 // path.
                 var uriBuilder = new UriBuilder(Assembly.GetExecutingAssembly().CodeBase);
                 var uri = Uri.UnescapeDataString(uriBuilder.Path);
-                // Two levels up from the assembly folder, for example from a bin folder to the
-                // site root.
-                var projectDirectory = Directory.GetParent(Path.GetDirectoryName(uri)).Parent;
+                // The parent of the assembly folder, for example from a bin folder to the site
+                // root.
+                var projectDirectory = Directory.GetParent(Path.GetDirectoryName(uri));
                 return projectDirectory.FullName;
             }
         }

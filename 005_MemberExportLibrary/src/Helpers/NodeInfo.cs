@@ -13,9 +13,13 @@ namespace MemberExport.Library.Helpers
 
         internal static Prevalue GetPrevalue(int nodeId)
         {
-            // A search over the whole list, run outside the lock, while other threads may be
-            // adding to it under the lock.
-            var valueInfo = Nodes.FindLast(v => (int)v.Id == nodeId);
+            // The list is searched and added to under one lock, so no search runs while another
+            // thread adds to it.
+            Prevalue valueInfo;
+            lock (_lock)
+            {
+                valueInfo = Nodes.FindLast(v => (int)v.Id == nodeId);
+            }
 
             // Check if existing node in the datatype dictionary
             if (valueInfo != null)
@@ -35,11 +39,11 @@ namespace MemberExport.Library.Helpers
                     Value = node.NodeText
                 };
 
-                // Two threads can miss the same id and each add an entry; FindLast then returns
-                // the newer of them.
+                // Two threads can miss the same id; only the first adds its entry.
                 lock (_lock)
                 {
-                    Nodes.Add(valueInfo);
+                    if (!Nodes.Exists(v => (int)v.Id == nodeId))
+                        Nodes.Add(valueInfo);
                 }
             }
 

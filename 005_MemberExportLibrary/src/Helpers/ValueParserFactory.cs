@@ -15,6 +15,7 @@ namespace MemberExport.Library.Helpers
         /// Store all ValueParserInfo
         /// </summary>
         private static List<ValueParserInfo> _valueParsers;
+        private static readonly object _lock = new object();
 
         /// <summary>
         /// Runs every parser registered for the field's property editor alias in ascending
@@ -74,9 +75,12 @@ namespace MemberExport.Library.Helpers
 
         private static List<ValueParserInfo> parseValueParsers()
         {
-            // Lazy setup with no locking; concurrent first calls can each build the list.
-            if (_valueParsers == null)
-                initValueParsers();
+            // Lazy setup under a lock, so concurrent first calls wait for the one list to be built.
+            lock (_lock)
+            {
+                if (_valueParsers == null)
+                    initValueParsers();
+            }
             return _valueParsers;
         }
     }

@@ -36,7 +36,7 @@ namespace MemberExport.Library.Installer
             if (targetVersion == version)
                 return;
 
-            var migrationRunner = new MigrationRunner(
+            var migrationRunner = new global::Umbraco.Core.Persistence.Migrations.MigrationRunner(
                                        global::Umbraco.Core.ApplicationContext.Current.Services.MigrationEntryService,
                                        global::Umbraco.Core.ApplicationContext.Current.ProfilingLogger.Logger,
                                        version,

@@ -9,6 +9,7 @@ namespace MemberExport.Library.Types
         /// internal singleton instance
         /// </summary>
         private static T instance;
+        private static readonly object padlock = new object();
         /// <summary>
         /// Initializes static members of the <see cref="SingleTon{T}"/> class.
         /// </summary>
@@ -25,14 +26,17 @@ namespace MemberExport.Library.Types
         /// <value>The instance.</value>
         public static T Instance
         {
-            // The first read creates the instance; it has no lock, so two threads reading at the
-            // same moment can each create one.
+            // The first read creates the instance under a lock, so two threads reading at the same
+            // moment get the same one.
             get
             {
-                if (instance == null)
+                lock (padlock)
                 {
-                    // Needs the new() constraint on T.
-                    instance = new T();
+                    if (instance == null)
+                    {
+                        // Needs the new() constraint on T.
+                        instance = new T();
+                    }
                 }
                 return instance;
             }

@@ -3,6 +3,7 @@ namespace MemberExport.Library.ExportProviders.Excel
     using System;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Threading;
 
     using DTG.Spreadsheet;
@@ -87,7 +88,7 @@ namespace MemberExport.Library.ExportProviders.Excel
             int intVal = 0;
             // Values outside the int range, or with a sign or spaces that TryParse rejects, stay
             // text.
-            if (int.TryParse(val, out intVal))
+            if (int.TryParse(val, NumberStyles.None, CultureInfo.InvariantCulture, out intVal))
             {
                 cell.Value = intVal;
                 cell.Style.StringFormat = string.Empty.PadLeft(val.Length, zero);

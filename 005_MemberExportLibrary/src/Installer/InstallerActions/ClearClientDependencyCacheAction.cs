@@ -24,7 +24,7 @@ namespace MemberExport.Library.Installer.InstallerActions
         {
             try
             {
-                var document = XmlHelper.LoadXmlDocument("~/config/ClientDependency.config"); ;
+                var document = XmlHelper.LoadXmlDocument(IO.MapPath("~/config/ClientDependency.config")); ;
                 // Load the version attribute
                 var element = document.SelectSingleNode("/clientDependency");
                 // A missing or non-numeric version is handled by ToInt.

@@ -34,7 +34,7 @@ namespace MemberExport.Library.Installer.Migrations
             new ConditionalFileCopyAction
             {
                 Source = "~/Views/Partials/Preview/Views/Filter.cshtml",
-                Target = "~/Views/Partials/Preview/ExportCsv.cshtml",
+                Target = "~/Views/Partials/Preview/Filter.cshtml",
                 Overwrite = false
             }.Execute();
         }

@@ -20,11 +20,12 @@ namespace MemberExport.Library.ValueParsers.CoreParsers
             var entities = DependencyResolver.Current.GetService<IEntityService>();
 
             // Each comma-separated UDI is parsed to a key; entries that parse to an empty Guid are
-            // dropped before any lookup is made.
+            // dropped before any lookup is made, and deleted nodes that the lookup misses after it.
             var names = value.AsString().ToDelimitedList(",")
                .Select(UdiHelper.ParseUdi)
                .Where(g => g != Guid.Empty)
-               .Select(g => entities.Get(g));
+               .Select(g => entities.Get(g))
+               .Where(e => e != null);
 
             // The cast assumes every looked-up entity is a tree entity; the names are joined back
             // into a single CSV string in picker order.

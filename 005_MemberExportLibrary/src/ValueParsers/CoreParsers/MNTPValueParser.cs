@@ -38,7 +38,7 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
             var sb = new StringBuilder();
             foreach (var item in XElement.Parse(input).Descendants()) {
                 int id;
-                // Non-numeric element text is appended as is, without a separating comma.
+                // Non-numeric element text is appended as is, after a separating comma.
                 if (int.TryParse(item.Value, out id)) {
                     var prevalue = PrevalueRegistry.GetPrevalue(id);
                     if (prevalue != null) {
@@ -46,8 +46,8 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
                         sb.Append(prevalue.Value);
                     }
                 } else {
-                    // This text is appended with no comma before it, so it joins directly onto the
-                    // previous entry.
+                    // A comma separates this text from the previous entry.
+                    if (sb.Length > 0) { sb.Append(','); }
                     sb.Append(item.Value);
                 }
             }
@@ -65,8 +65,9 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
                         if (sb.Length > 0) { sb.Append(','); }
                         sb.Append(prevalue.Value);
                     } else {
-                        // A numeric id with no prevalue is kept as the raw id, with no comma
-                        // before it.
+                        // A numeric id with no prevalue is kept as the raw id, after a separating
+                        // comma.
+                        if (sb.Length > 0) { sb.Append(','); }
                         sb.Append(id);
                     }
                 }
