@@ -198,6 +198,12 @@ namespace MemberExport.Tests
             Assert.Equal(rows[0], answer[0], JToken.EqualityComparer);
             Assert.Equal(rows[1], answer[1], JToken.EqualityComparer);
             Assert.Null((string)answer[2]["fieldAlias"]);
+
+            // With no rows posted the action fails, and its own error is answered, not the filter's.
+            var failed = TestSite.Client().PostAsync(Api + "AddFilterRow", new StringContent("null", Encoding.UTF8, "application/json")).Result;
+            var error = JObject.Parse(failed.Content.ReadAsStringAsync().Result);
+            Assert.Equal("System.NullReferenceException", (string)error["ExceptionType"]);
+            Assert.DoesNotContain("MemberExportController.OnActionExecuted", (string)error["StackTrace"]);
         }
     }
 }

@@ -63,9 +63,9 @@ namespace MemberExport.UI.Attributes
         public override void OnActionExecuted(HttpActionExecutedContext actionExecutedContext)
         {
             PageModel model = null;
-            // Nothing happens when the content is not a PageModel; a null Response would throw
-            // here.
-            actionExecutedContext.Response.TryGetContentValue(out model);
+            // Nothing happens when the content is not a PageModel, or when the action threw and left
+            // no Response, so the action's own error is answered.
+            actionExecutedContext.Response?.TryGetContentValue(out model);
 
             if (model != null)
             {

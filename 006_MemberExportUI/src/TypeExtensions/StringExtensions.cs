@@ -6,8 +6,8 @@ namespace MemberExport.UI.TypeExtensions
     {
         public static string CapitalizeFirstCharacter(this string s)
         {
-            // Null, blank and one-character strings are returned unchanged.
-            if (string.IsNullOrWhiteSpace(s) || s.Length < 2) return s;
+            // Null and blank strings are returned unchanged.
+            if (string.IsNullOrWhiteSpace(s)) return s;
             return s.First().ToString().ToUpper() + s.Substring(1);
         }
     }

@@ -25,7 +25,7 @@ namespace MemberExport.UI.Attributes.ValidationAttributes
             ControllerContext context)
         {
             // ValidationType has to match the name the client validator uses.
-            yield return new ModelClientValidationRule() { ErrorMessage = this.ErrorMessage, ValidationType = "regularexpression" };
+            yield return new ModelClientValidationRule() { ErrorMessage = this.ErrorMessage, ValidationType = "regularexpression", ValidationParameters = { { "pattern", this.Pattern } } };
         }
     }
 }

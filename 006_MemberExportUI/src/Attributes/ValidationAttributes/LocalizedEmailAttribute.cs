@@ -6,11 +6,11 @@ namespace MemberExport.UI.Attributes.ValidationAttributes
     public class LocalizedEmailAttribute : LocalizeRegularExpressionAttribute
     {
         /// <summary>
-        /// The dot after the domain part is not escaped, so it matches any character.
+        /// The dot after the domain part is escaped, so it matches only a dot.
         /// </summary>
         public LocalizedEmailAttribute(string label)
             : base(
-                @"[a-zA-Z0-9_.+-]+@[a-zA-Z0-9-]+.[a-zA-Z0-9-.]+",
+                @"[a-zA-Z0-9_.+-]+@[a-zA-Z0-9-]+\.[a-zA-Z0-9-.]+",
                 label)
         {
         }
