@@ -165,6 +165,7 @@ namespace MemberExport.Core
     public abstract class SingleTon<T> where T : new()
     {
         private static T instance;
+        private static readonly object padlock = new object();
 
         protected SingleTon()
         {
@@ -178,11 +179,13 @@ namespace MemberExport.Core
         {
             get
             {
-                // The null check is not locked, so two threads may each create an instance; the
-                // last write wins.
-                if (instance == null)
+                // The null check is locked, so two threads reading at once get the same instance.
+                lock (padlock)
                 {
-                    instance = Activator.CreateInstance<T>();
+                    if (instance == null)
+                    {
+                        instance = Activator.CreateInstance<T>();
+                    }
                 }
                 return instance;
             }
@@ -252,8 +255,9 @@ namespace MemberExport.Core.Umbraco.RequestHandlers
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    LogHelper.Error<EnsureUmbracoContext>("Failed creating the Umbraco context", ex);
                 }
             }
         }
