@@ -13,7 +13,7 @@ dotnet build stubs/WebServer/WebServer.csproj
 mkdir -p "$SITE/bin" "$SITE/App_Data" "$SITE/App_Plugins"
 cp bin/Debug/net48/*.dll bin/Debug/net48/*.pdb "$SITE/bin/"
 cp stubs/WebServer/bin/Debug/net48/WebServer.exe "$SITE/bin/"
-cp -R 001_MemberExport/App_Plugins/. "$SITE/App_Plugins/"
+cp -R App_Plugins/. "$SITE/App_Plugins/"
 
 export MEMBEREXPORT_PORT="$PORT"
 exec mono --debug stubs/WebServer/bin/Debug/net48/WebServer.exe "$PORT" "$SITE"

@@ -21,7 +21,6 @@ using Umbraco.Web.Editors;
 using MemberExport.Core;
 using MemberExport.Core.Extensions;
 using MemberExport.UI.Model;
-using MemberExport.UI.TypeExtensions;
 
 namespace MemberExport.Controller
 {
@@ -47,19 +46,17 @@ namespace MemberExport.Controller
             model.FieldSeperator = FieldSeperator();
             model.TextIndicator = TextIndicators();
 
-            var exportModel = model as ExportModel;
-
             // Adds one empty filter row when none exist, so the filter editor has at least one row
             // to show.
-            UpdateIncomingModel(exportModel);
+            UpdateIncomingModel(model);
 
-            exportModel.AssignProperties();
-            UpdateGroups(exportModel);
+            model.AssignProperties();
+            UpdateGroups(model);
             // Stored state for this id is copied last, so a saved setup overrides the defaults
             // built above.
             var state = StateHelper.GetState(id);
-            exportModel.Copy(state);
-            return exportModel;
+            model.Copy(state);
+            return model;
         }
 
         [HttpPost]
