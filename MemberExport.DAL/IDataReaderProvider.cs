@@ -2,10 +2,13 @@ using System.Collections.Generic;
 using System.Data;
 using MemberExport.DAL.DBProviders;
 
-/// <summary>
-/// Runs a query with its parameters and returns a reader over the rows.
-/// </summary>
-internal interface IDataReaderProvider
+namespace MemberExport.DAL
 {
-    IDataReader GetData(string sqlQuery, IEnumerable<DbParameter> parameters);
+    /// <summary>
+    /// Runs a query with its parameters and returns a reader over the rows.
+    /// </summary>
+    internal interface IDataReaderProvider
+    {
+        IDataReader GetData(string sqlQuery, IEnumerable<DbParameter> parameters);
+    }
 }

@@ -33,12 +33,12 @@ namespace MemberExport.DAL
         private string GetFieldType(string alias)
         {
             if (alias == "DateJoined")
-                return MemberExport.DAL.DBType.DataDate;
+                return DBType.DataDate;
 
             if (alias == "Age" || alias == "SpecifiedBirthdate")
-                return MemberExport.DAL.DBType.DataInt;
+                return DBType.DataInt;
 
-            return MemberExport.DAL.DBType.DataNvarchar;
+            return DBType.DataNvarchar;
         }
     }
 }

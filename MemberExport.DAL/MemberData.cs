@@ -37,7 +37,7 @@ namespace MemberExport.DAL
             var memberType = memberTypeService.Get(memberTypeAlias);
             var memberTypeId = memberType.Id;
 
-            var sqlParameters = new List<global::MemberExport.DAL.DBProviders.DbParameter>();
+            var sqlParameters = new List<DbParameter>();
 
             var sbSqlOuter = new StringBuilder();
             var sbSqlInner = new StringBuilder();
@@ -101,7 +101,7 @@ namespace MemberExport.DAL
         /// </summary>
         /// <param name="criteria"></param>
         /// <returns></returns>
-        static string GetMemberCriteriaSQL(IEnumerable<MemberCriteriaInfo> criteria, IEnumerable<MemberFieldInfo> fields, List<global::MemberExport.DAL.DBProviders.DbParameter> sqlParameters)
+        static string GetMemberCriteriaSQL(IEnumerable<MemberCriteriaInfo> criteria, IEnumerable<MemberFieldInfo> fields, List<DbParameter> sqlParameters)
         {
             // Each criterion whose alias matches a field with a SQLField adds one condition, joined
             // with AND to the query's own WHERE.
@@ -113,7 +113,7 @@ namespace MemberExport.DAL
                 var matchingFieldSql = fields.FirstOrDefault(x => x.Alias == criterion.FieldAlias)?.SQLField;
 
                 // Based on text value and criterion execute editing and add to search criteria SQL
-                if (criterion.FieldType == MemberExport.DAL.DBType.DataNvarchar || criterion.FieldType == MemberExport.DAL.DBType.DataNtext)
+                if (criterion.FieldType == DBType.DataNvarchar || criterion.FieldType == DBType.DataNtext)
                 {
                     if (!string.IsNullOrWhiteSpace(matchingFieldSql))
                     {
@@ -123,7 +123,7 @@ namespace MemberExport.DAL
                 }
 
                 // Based on integer value and criterion execute editing and add to search criteria SQL
-                if (criterion.FieldType == MemberExport.DAL.DBType.DataInt && !string.IsNullOrWhiteSpace(matchingFieldSql))
+                if (criterion.FieldType == DBType.DataInt && !string.IsNullOrWhiteSpace(matchingFieldSql))
                 {
                     // Boolean text is mapped to 1 or 0 before the integer conversion; this changes
                     // the criterion object passed in.
@@ -137,7 +137,7 @@ namespace MemberExport.DAL
                 }
 
                 // Based on DateTime value and criterion execute editing and add to search criteria SQL
-                if (criterion.FieldType == MemberExport.DAL.DBType.DataDate && !string.IsNullOrWhiteSpace(matchingFieldSql))
+                if (criterion.FieldType == DBType.DataDate && !string.IsNullOrWhiteSpace(matchingFieldSql))
                 {
                     searchCriteriaSQL.Append(" AND ");
                     searchCriteriaSQL.Append(matchingFieldSql.CreateCriteria(criterion.Operator, criterion.Value.ToDate(),sqlParameters));
@@ -228,7 +228,7 @@ namespace MemberExport.DAL
             {
                 // Ntext columns are cast to NVARCHAR(MAX) in the output; other columns are
                 // selected as stored, with the field alias as the column name.
-                if (field.DataColumn == MemberExport.DAL.DBType.DataNtext)
+                if (field.DataColumn == DBType.DataNtext)
                 {
                     sbSqlOuter.AppendFormat(@", CAST (PD{0}.{1} AS NVARCHAR(MAX)) AS [{2}]", field.PropertyID, field.DataColumn, field.Alias, GetConvertNTextType());
                 }
