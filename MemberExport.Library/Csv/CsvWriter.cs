@@ -81,9 +81,9 @@ namespace MemberExport.Library.Csv
         /// </summary>
         public string Parse()
         {
-            var type = new StringBuilder();
-            WriteLines(Columns.ToArray(), string.Empty, type);
-            Model.Insert(0, type);
+            var header = new StringBuilder();
+            WriteLines(Columns.ToArray(), string.Empty, header);
+            Model.Insert(0, header);
             return Model.ToString();
         }
 

@@ -17,7 +17,7 @@ namespace MemberExport.Library.DAL
         public const string ExistStateName = "SELECT COUNT(*) FROM [MemberExportState] WHERE [Name] = @0 AND [UniqueIdentifier] <> @1";
 
         // The serialised state, which State keeps in the ExportState column.
-        public const string SelectTableName = "SELECT [ExportState] FROM [MemberExportState] WHERE [UniqueIdentifier] = @0";
+        public const string SelectExportState = "SELECT [ExportState] FROM [MemberExportState] WHERE [UniqueIdentifier] = @0";
 
         public const string SelectItem = "SELECT [UniqueIdentifier] AS [ID], [Name] AS [MenuName], [Icon] FROM [MemberExportState] ORDER BY [Name]";
 

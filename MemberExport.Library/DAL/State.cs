@@ -15,17 +15,17 @@ namespace MemberExport.Library.DAL
         /// The name is made unique before saving; an existing record for the guid is updated,
         /// otherwise a new one is inserted.
         /// </summary>
-        internal static void SaveState(Guid guid, string stateName, string jsonState, string tableName)
+        internal static void SaveState(Guid guid, string stateName, string icon, string exportState)
         {
             stateName = GetNormalizedStateName(guid, stateName);
 
             if (!StateExists(guid))
             {
-                InsertState(guid, stateName, jsonState, tableName);
+                InsertState(guid, stateName, icon, exportState);
             }
             else
             {
-                UpdateState(guid, stateName, jsonState, tableName);
+                UpdateState(guid, stateName, icon, exportState);
             }
         }
 
@@ -40,14 +40,14 @@ namespace MemberExport.Library.DAL
             return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(PackageSQL.SelectStateName, stateIdentifier);
         }
 
-        private static void InsertState(Guid guid, string stateName, string jsonState, string tableName)
+        private static void InsertState(Guid guid, string stateName, string icon, string exportState)
         {
-            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.InsertState, new object[] { guid, stateName, jsonState, tableName });
+            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.InsertState, new object[] { guid, stateName, icon, exportState });
         }
 
-        private static void UpdateState(Guid guid, string stateName, string jsonState, string tableName)
+        private static void UpdateState(Guid guid, string stateName, string icon, string exportState)
         {
-            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.UpdateState, new object[] { guid, stateName, jsonState, tableName });
+            global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.Execute(PackageSQL.UpdateState, new object[] { guid, stateName, icon, exportState });
         }
 
         #endregion
@@ -78,11 +78,11 @@ namespace MemberExport.Library.DAL
         #region Internal properties
 
         /// <summary>
-        /// Runs the table-name query, not the state-name query.
+        /// The serialised export state stored for the identifier.
         /// </summary>
-        internal static string LookupStateName(Guid stateIdentifier)
+        internal static string LookupState(Guid stateIdentifier)
         {
-            return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(PackageSQL.SelectTableName, stateIdentifier);
+            return global::Umbraco.Core.ApplicationContext.Current.DatabaseContext.Database.ExecuteScalar<string>(PackageSQL.SelectExportState, stateIdentifier);
         }
 
         #endregion

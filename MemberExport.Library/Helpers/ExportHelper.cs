@@ -32,10 +32,10 @@ namespace MemberExport.Library.Helpers
 
             #region PrepareData
             // Check whether the email field is selected
-            var fieldMemberTypeFields = model.ExportProperties.ListItems.Any(o => o.Name == "email" && o.Selected);
-            var defaultMemberFieldInfo = model.ExportProperties.ListItems.Where(o => o.Selected);
+            var emailSelected = model.ExportProperties.ListItems.Any(o => o.Name == "email" && o.Selected);
+            var selectedItems = model.ExportProperties.ListItems.Where(o => o.Selected);
             // Add the properties the user selected
-            foreach (ListItem item in defaultMemberFieldInfo)
+            foreach (ListItem item in selectedItems)
             {
                 // Aliases with no matching property on the member type are skipped.
                 var field = type.GetByAlias(item.Name);
@@ -118,7 +118,7 @@ namespace MemberExport.Library.Helpers
                     groups,
                     model.MemberType.SelectedItem,
                     MemberExport.Core.ProductLicense.Instance.IsTrial() ? 200 : 0, // Limit to 200 records if on trial
-                    fieldMemberTypeFields,
+                    emailSelected,
                     model.OrderBy.SelectedItem?.FieldAlias,
                     model.OrderBy.SortDirection.ToString(),
                     memberCriterias);

@@ -13,22 +13,22 @@ namespace MemberExport.Library.Helpers
         /// <summary>
         /// Gets the name of the stored state.
         /// </summary>
-        /// <param name="StateIdentifier">The state identifier.</param>
+        /// <param name="stateIdentifier">The state identifier.</param>
         /// <returns></returns>
-        public static string GetStoredStateName(Guid StateIdentifier)
+        public static string GetStoredStateName(Guid stateIdentifier)
         {
-            return State.GetStoredStateName(StateIdentifier);
+            return State.GetStoredStateName(stateIdentifier);
         }
 
         /// <summary>
         /// Gets the state.
         /// </summary>
-        /// <param name="StateIdentifier">The state identifier.</param>
+        /// <param name="stateIdentifier">The state identifier.</param>
         /// <returns></returns>
-        public static ExportModel GetState(Guid StateIdentifier)
+        public static ExportModel GetState(Guid stateIdentifier)
         {
             // try to load the state
-            string base64ExportModel = State.LookupStateName(StateIdentifier);
+            string base64ExportModel = State.LookupState(stateIdentifier);
             if (string.IsNullOrWhiteSpace(base64ExportModel))
                 return null;
 

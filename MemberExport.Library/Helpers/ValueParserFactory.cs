@@ -28,7 +28,7 @@ namespace MemberExport.Library.Helpers
             {
                 // Create the options
                 var op = new FieldParserOptions();
-                var parsers = parseValueParsers().Where(o => o.PropertEditorAlias == memberField.PropertyEditorAlias).OrderBy(o => o.Priority);
+                var parsers = GetValueParsers().Where(o => o.PropertyEditorAlias == memberField.PropertyEditorAlias).OrderBy(o => o.Priority);
                 foreach (ValueParserInfo valueParser in parsers)
                 {
                     value = valueParser.ValueParser.Parse(memberField, value, op);
@@ -44,7 +44,7 @@ namespace MemberExport.Library.Helpers
         /// One parser instance is shared by all its attributes; one entry is added for each
         /// attribute, so a parser can serve several editors.
         /// </summary>
-        private static void initValueParsers()
+        private static void InitValueParsers()
         {
             _valueParsers = new List<ValueParserInfo>();
             
@@ -73,13 +73,13 @@ namespace MemberExport.Library.Helpers
             }
         }
 
-        private static List<ValueParserInfo> parseValueParsers()
+        private static List<ValueParserInfo> GetValueParsers()
         {
             // Lazy setup under a lock, so concurrent first calls wait for the one list to be built.
             lock (_lock)
             {
                 if (_valueParsers == null)
-                    initValueParsers();
+                    InitValueParsers();
             }
             return _valueParsers;
         }

@@ -16,7 +16,7 @@ namespace MemberExport.Library.ValueParsers {
             _valueParser = valueParser;
         }
 
-        public string PropertEditorAlias {
+        public string PropertyEditorAlias {
             get { return _propertyEditorAlias; }
         }
 
