@@ -17,7 +17,7 @@ namespace MemberExport.Library.Config
     /// </summary>
     public class Configuration : SingleTon<Configuration>
     {
-        private readonly string configFile = string.Format(Constants.Configuration.ConfigFile, PluginMapper.RootFolderX);
+        private readonly string configFile = string.Format(Constants.Configuration.ConfigFile, PluginMapper.RootFolder);
 
         private readonly object padLock = new object();
 

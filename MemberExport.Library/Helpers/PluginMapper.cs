@@ -6,7 +6,7 @@ namespace MemberExport.Library.Helpers
 {
     public static class PluginMapper
     {
-        public static string RootFolderX => "~/App_Plugins/MemberExport";
+        public static string RootFolder => "~/App_Plugins/MemberExport";
 
         /// <summary>
         /// Maps a "~/" path into the site, or into the application's folder when not hosted.

@@ -28,7 +28,7 @@ namespace MemberExport.Library.Model
         private ExportFilter _ExportFilter;
         private OrderBy _OrderBy;
         private DropDownSelectorModel _ExportAs;
-        private DropDownSelectorModel _FieldSperator;
+        private DropDownSelectorModel _FieldSeperator;
         private DropDownSelectorModel _TextIndicator;
         private string _saveAs;
         private bool _createCopy;
@@ -129,8 +129,8 @@ namespace MemberExport.Library.Model
         [MemberExportEditorField(Alias = "fieldSeperator", PropertyEditorAlias = "MemberExport.DropDown", NameKey = "memberExportGeneral/csvSeperatorProperty")]
         public DropDownSelectorModel FieldSeperator
         {
-            get { return _FieldSperator; }
-            set { _FieldSperator = value; }
+            get { return _FieldSeperator; }
+            set { _FieldSeperator = value; }
         }
 
         [MemberExportEditorField(Alias = "textIndicator", PropertyEditorAlias = "MemberExport.DropDown", NameKey = "memberExportGeneral/csvTextIndicatorProperty")]
