@@ -51,12 +51,10 @@ namespace MemberExport.Library.Helpers
         /// <returns></returns>
         private static List<Type> findClassesOfType(Type assignTypeFrom, bool onlyConcreteClasses)
         {
-            List<Type> returnTypes;
-            bool check = false;
-            returnTypes = new List<Type>();
+            var returnTypes = new List<Type>();
             foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (check || !a.GlobalAssemblyCache) //Global assemblies will only return types that are marked with the attribute
+                if (!a.GlobalAssemblyCache) //Global assemblies will only return types that are marked with the attribute
                 {
                     Type[] types;
                     try
@@ -73,11 +71,7 @@ namespace MemberExport.Library.Helpers
 
                     List<Type> foundTypes = new List<Type>();
                     foundTypes.AddRange(types);
-                    List<Type> filteredTypes = foundTypes.FindAll(CreateFilter(assignTypeFrom, onlyConcreteClasses));
-
-                    Type[] filteredTypesAarray = new Type[filteredTypes.Count];
-                    filteredTypes.CopyTo(filteredTypesAarray);
-                    returnTypes.AddRange(filteredTypesAarray);
+                    returnTypes.AddRange(foundTypes.FindAll(CreateFilter(assignTypeFrom, onlyConcreteClasses)));
                 }
             }
 

@@ -24,7 +24,7 @@ namespace MemberExport.Library.ValueParsers{
         /// Priority defaults to Medium (100) when it is not set.
         /// </summary>
         public ValueParserAttribute() : base() {
-            this.Priority = MemberExport.Library.ValueParsers.ValueParserPrio.Medium;
+            this.Priority = ValueParserPrio.Medium;
         }
 
     }

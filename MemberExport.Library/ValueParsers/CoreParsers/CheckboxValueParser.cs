@@ -32,8 +32,8 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
                 string[] values = value.ToString().Split(',');
                 for(int i = 0; i < values.Length; i++) {
                     // FindLast means that when keys are duplicated, the last matching prevalue
-                    // wins. The cast requires GetPrevalues to return a List<Prevalue>.
-                    Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == values[i]; });
+                    // wins.
+                    Prevalue prevalue = memberField.GetPrevalues().FindLast(delegate (Prevalue x) { return x.Key == values[i]; });
                     if(prevalue != null) {
                         if(sb.Length > 0) { sb.Append(','); }
                         sb.Append(prevalue.Value);

@@ -19,7 +19,7 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
             if(value != null) {
                 // The stored value is compared with the key as text. Unmatched values pass through
                 // unchanged.
-                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
+                Prevalue prevalue = memberField.GetPrevalues().FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
                 if(prevalue != null) {
                     value = prevalue.Value; 
                 }

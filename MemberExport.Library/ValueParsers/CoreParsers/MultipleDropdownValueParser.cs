@@ -24,8 +24,7 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
                 StringBuilder sb = new StringBuilder();
                 string[] values = value.ToString().Split(',');
                 for(int i = 0; i < values.Length; i++) {
-                    // The cast requires GetPrevalues to return a List<Prevalue>.
-                    Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate(Prevalue x) { return x.Key == values[i]; });
+                    Prevalue prevalue = memberField.GetPrevalues().FindLast(delegate(Prevalue x) { return x.Key == values[i]; });
                     if(prevalue != null) {
                         if(sb.Length > 0) { sb.Append(','); }
                         sb.Append(prevalue.Value);

@@ -19,7 +19,7 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
             if(value != null) {
                 // Compared with the key as text; a match replaces the value, otherwise the input is
                 // returned unchanged.
-                Prevalue prevalue = ((List<Prevalue>)memberField.GetPrevalues()).FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
+                Prevalue prevalue = memberField.GetPrevalues().FindLast(delegate (Prevalue x) { return x.Key == value.ToString(); });
                 if(prevalue != null) {
                     value = prevalue.Value;
                 }
