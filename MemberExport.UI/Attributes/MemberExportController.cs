@@ -42,7 +42,7 @@ namespace MemberExport.UI.Attributes
                     // for post actions we need to retrieve Umbraco properties
                     SingleTon<PropertyEditorService>.Instance.SetProperties(model);
 
-                    // perform property valition
+                    // perform property validation
                     var context = new ValidationContext(model, null, null);
                     var results = new List<ValidationResult>();
                     // true checks every property attribute, not only Required; the errors are

@@ -5,7 +5,7 @@ namespace MemberExport.UI.Definition
     /// </summary>
     public interface IFieldValueConverter
     {
-        dynamic ToUIValue(dynamic Value);
-        dynamic FromUIValue(dynamic Value);
+        dynamic ToUIValue(dynamic value);
+        dynamic FromUIValue(dynamic value);
     }
 }

@@ -69,15 +69,15 @@ namespace MemberExport.UI.TypeExtensions
 
         /// <summary>
         /// Items fill columns in order, part + 1 per column. With 7 items and 3 columns, part is 2,
-        /// giving columns 1,1,1,2,2,2,3. colums of zero throws DivideByZeroException.
+        /// giving columns 1,1,1,2,2,2,3. columns of zero throws DivideByZeroException.
         /// </summary>
-        public static void SetColumns(this CheckBoxItemsModel fields, int colums)
+        public static void SetColumns(this CheckBoxItemsModel fields, int columns)
         {
             int i = 0;
             int column = 1;
             if (fields.ListItems.Count > 0)
             {
-                var part = fields.ListItems.Count / colums;
+                var part = fields.ListItems.Count / columns;
                 foreach (var listItem in fields.ListItems)
                 {
                     listItem.Column = column;

@@ -59,7 +59,7 @@ namespace MemberExport.UI.Model.Overview
 
         protected IEnumerable<IOverviewRow> OrderBy(string columnName, IEnumerable<IOverviewRow> data)
         {
-            // The column is matched by name on TU through an extension not shown here.
+            // The column is matched by name on TU through LinqExtensions.OrderBy.
             return (data as IEnumerable<TU>).OrderBy(columnName) as IEnumerable<IOverviewRow>;
         }
 
@@ -130,7 +130,7 @@ namespace MemberExport.UI.Model.Overview
             {
                 if (!string.IsNullOrWhiteSpace(value))
                 {
-                    // ther user clicked the same column -> change direction
+                    // the user clicked the same column -> change direction
                     if (value.Equals(this.OrderByProperty))
                     {
                         this.OrderByDirection = this.OrderByDirection == OrderByDirection.Asc ? OrderByDirection.Desc : OrderByDirection.Asc;
