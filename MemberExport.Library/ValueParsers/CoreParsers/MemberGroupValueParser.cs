@@ -19,7 +19,7 @@ namespace MemberExport.Library.ValueParsers.CoreParsers {
             var allMemberGroups = MemberLogic.MemberGroups;
             // Ids that are zero or below, and ids with no matching group, are dropped. Order
             // follows the stored ids.
-            return value.AsString().ToNumericList().Where(e => e > 0).Select(e => allMemberGroups.FirstOrDefault(v => v != null && v.Id == e)).Where(d => d != null).Select(a => a.Name).ToList().ToCsv();
+            return value.AsString().ToNumericList().Where(id => id > 0).Select(id => allMemberGroups.FirstOrDefault(group => group != null && group.Id == id)).Where(group => group != null).Select(group => group.Name).ToList().ToCsv();
         }
     }
 }
